@@ -1,0 +1,6 @@
+/// <summary>
+/// Holds a single boolean named value.
+/// </summary>
+public class Friend_JSON{
+	public bool		value;
+}
