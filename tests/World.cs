@@ -29,3 +29,31 @@ public abstract class World : IDisposable
 		Directory.Delete(dir, true);
 	}
 }
+
+// the game as the example runs it: its scenes, and the player's commands
+public abstract class Play : World
+{
+	protected static LogoScreen Logo
+	{
+		get { return (LogoScreen)UnityEngine.Object.FindObjectOfType(typeof(LogoScreen)); }
+	}
+
+	protected static void Do(params string[] commands)
+	{
+		foreach (string command in commands)
+			Player.Do(command);
+	}
+
+	protected static string Text(string path)
+	{
+		return GameObject.Find(path).GetComponent<UILabel>().text;
+	}
+
+	// the app started again on the same device
+	protected static void Restart()
+	{
+		Engine.Reset();
+		PlayFabClientAPI.ForgetAllCredentials();
+		Player.Start("dev");
+	}
+}

@@ -195,13 +195,23 @@ namespace UnityEngine
 
 		public T GetComponentInChildren<T>(bool includeInactive = false) where T : Component
 		{
-			if (!includeInactive && !activeInHierarchy)
-				return null;
-			T found = GetComponent<T>();
-			foreach (Transform child in transform.children)
-				if (found == null)
-					found = child.gameObject.GetComponentInChildren<T>(includeInactive);
-			return found;
+			T[] found = GetComponentsInChildren<T>(includeInactive);
+			return found.Length > 0 ? found[0] : null;
+		}
+
+		// depth first, this object first
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : Component
+		{
+			List<T> found = new List<T>();
+			if (includeInactive || activeInHierarchy)
+			{
+				foreach (Component c in components)
+					if (c is T t)
+						found.Add(t);
+				foreach (Transform child in transform.children)
+					found.AddRange(child.gameObject.GetComponentsInChildren<T>(includeInactive));
+			}
+			return found.ToArray();
 		}
 
 		public void SendMessage(string methodName)
