@@ -9,6 +9,7 @@ public static class Scenes
 	public static void Register()
 	{
 		Engine.RegisterScene("logo_scene", Logo);
+		Engine.RegisterScene("game_scene", Game);
 		Engine.RegisterScene("screen_test", ScreenTest);
 	}
 
@@ -95,6 +96,37 @@ public static class Scenes
 			item.name_obj = Label(New("name", row), "");
 			item.score_obj = Label(New("score", row), "");
 		}
+	}
+
+	static void Game()
+	{
+		GameScreen game = New("GameScreen").AddComponent<GameScreen>();
+		game.board = New("board");
+		game.gold_pig_obj = Sprite(New("gold_pig", New("Panel_layer_FX"), 320, 900), "Pig_10_New");
+		game.score_label = Label(New("score_label", null, 100, 1000), "0");
+		game.time_label = Label(New("time_label", null, 540, 1000), "");
+
+		// the piece, off the board
+		GameObject piece = Sprite(New("puzzle_prefabX", null, -1000, -1000), "Pig_01_New");
+		Puzzle puzzle = piece.AddComponent<Puzzle>();
+		for (int i = 1; i <= 10; i++)
+		{
+			GameObject pig = New("pig_" + i.ToString("D2"), piece);
+			pig.AddComponent<Animator>();
+			puzzle.sprite_arr.Add(pig);
+		}
+		Sprite(New("FX_effect", piece), "fx_effect");
+		Sprite(New("FX_flash", piece), "fx_flash");
+		Label(New("lock_step", Sprite(New("Lock_img", piece), "lock")), "");
+		New("LockBockenParticle", piece).AddComponent<Animation>();
+		game.puzzle_prefab = piece;
+
+		GameObject prefabs = Hidden(New("prefabs"));
+		game.score_prefab = Label(New("score_prefab", prefabs), "");
+		game.score_prefab.AddComponent<ScorePrefab>();
+
+		GameObject tutorial = Sprite(New("tutorial_box", null, 360, 640), "tutorial");
+		tutorial.AddComponent<TutorialBoxScript>().button_skip = Sprite(New("button_skip", tutorial, 0, -300), "button_skip");
 	}
 
 	static void ScreenTest()

@@ -185,7 +185,7 @@ using UnityEngine.SceneManagement;
         Destroy(gameObject);
 
     }
-    Vector3 getPos(int x, int y){
+    public Vector3 getPos(int x, int y){
         float wx = INIT_X + PUZZLE_INTV * x;
         float wy = INIT_Y + PUZZLE_INTV * y;
         return new Vector3(wx, wy);

@@ -228,6 +228,7 @@ void Awake()
 		delete_count = 0;
 
 		stat_5step_score = 0;
+		play_time = 0;
 
 		top_gold_pig_ready = false;
 	}
