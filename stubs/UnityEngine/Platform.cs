@@ -54,7 +54,7 @@ namespace UnityEngine
 
 	public enum RuntimePlatform
 	{
-		OSXEditor, WindowsPlayer, IPhonePlayer, Android, LinuxPlayer
+		OSXEditor, WindowsPlayer, IPhonePlayer, Android
 	}
 
 	public static class Application
@@ -102,7 +102,7 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None, Escape, Return, Space
+		None, Escape
 	}
 
 	// the example and the tests set what the player does for one frame
