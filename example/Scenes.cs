@@ -61,9 +61,9 @@ public static class Scenes
 		logo.welcome_pop = Label(New("welcome_pop", root, 0, 300), "Welcome!");
 		logo.loading_pop = Hidden(Label(New("loading_pop", root), "Loading..."));
 		logo.error_pop = Hidden(Label(New("error_pop", root), "Login error"));
-		logo.update_popup = Label(New("update_popup", root), "A new version is out: please update");
+		logo.update_popup = Hidden(Label(New("update_popup", root), "A new version is out: please update"));
 		logo.quit_popup = Hidden(Label(New("quit_popup", root), "Quit the game?"));
-		logo.game_type_pop = New("game_type_pop", root);
+		logo.game_type_pop = Hidden(New("game_type_pop", root));
 		Sprite(New("button_free", logo.game_type_pop), "button_free");
 		Sprite(New("button_attack", logo.game_type_pop), "button_attack");
 
