@@ -108,7 +108,7 @@ public class GameScreen : MonoBehaviour {
 		Puzzle p = NGUITools.AddChild(board, puzzle_prefab).GetComponent<Puzzle>();
 		p.UID = slot.UID;
 		p.puzzle_value = slot.init_value;
-		p.lock_step = slot.isLock ? GameConfigManager.Instance.LOCK_PIG_UNLOCK_STEP : 0;
+		p.lock_step = PuzzleGameManager.Instance.p_list[slot.x, slot.y].lock_step;
 		p.setPosition(slot.x, slot.y);
 		p.playShowUpAnimtion();
 		SoundManager.Instance.playSoundFXEvent("new_puzzle");
