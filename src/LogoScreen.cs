@@ -69,10 +69,16 @@ public class LogoScreen : MonoBehaviour {
             return;
         }
 
-        if (c_arr[0] != s_arr[0])
+        int major_c = System.Convert.ToInt32(c_arr[0]);
+        int major_s = System.Convert.ToInt32(s_arr[0]);
+
+        if (major_c != major_s)
         {
-            Debug.Log("Version not match");
-            ShowForceUpdatePopup();
+            if (major_c < major_s)
+            {
+                Debug.Log("Version not match");
+                ShowForceUpdatePopup();
+            }
             return;
         }
 

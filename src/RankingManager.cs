@@ -114,7 +114,6 @@ public class RankingManager : MonoBehaviour
 	public bool is_new_user = true;
 	public string username = "PLAYER";
 	public string PlayFabID = ".";
-	private bool is_keep_checking = true ;
 	public List<RankData> ranking_arr = new List<RankData> ();
 	public List<RankData> rankingA_arr = new List<RankData> ();
 	public int highest_score_normal = 0 ;
@@ -234,21 +233,19 @@ public class RankingManager : MonoBehaviour
 
 	/// <summary>
 	/// Counts 0.1 per step, so about 100 steps make 10 seconds; it then stops the login coroutine
-	/// and reports "-1".
+	/// and reports "-1". It ends early once the login's answer has freed this request's listeners.
 	/// </summary>
 	IEnumerator timeoutChecking(int used_slot, Coroutine c)
 	{
 		float timer = 0 ;
+		ArrayList pending = listeners[used_slot] ;
 		yield return new WaitForEndOfFrame();
-		// is_keep_checking is one shared field; the login callbacks clear it to end this loop
-		// early.
-		while(is_keep_checking == true)
+		while(listeners[used_slot] == pending)
 		{
 			timer += 0.1f ;
 			if(timer >= 10)
 			{
 				Debug.Log(timer.ToString());
-				is_keep_checking = false ;
 				StopCoroutine(c);
 				postDeleteNotification(used_slot, "-1");
 				Debug.Log ("It is time out!!!");
@@ -267,7 +264,6 @@ public class RankingManager : MonoBehaviour
 		if(newListenerDelegate != null)
 		{
 			int slot = addListener(newListenerDelegate);
-			is_keep_checking = true ;
 			Coroutine c = StartCoroutine(_loginAction(slot));
 			StartCoroutine(timeoutChecking(slot, c));
 		}
@@ -275,6 +271,7 @@ public class RankingManager : MonoBehaviour
 	
 	IEnumerator _loginAction(int used_slot)
 	{
+		ArrayList pending = listeners[used_slot] ;
 		yield return new WaitForSeconds (0.01f);
 		string info_model = SystemInfo.deviceModel;
 		string deviceID = SystemInfo.deviceUniqueIdentifier;
@@ -290,7 +287,7 @@ public class RankingManager : MonoBehaviour
 		else if (Application.platform == RuntimePlatform.Android )
 		{
 			//Android
-			var request = new LoginWithAndroidDeviceIDRequest { AndroidDeviceId = deviceID, CreateAccount = true,OS = _OS, AndroidDevice = deviceID};
+			var request = new LoginWithAndroidDeviceIDRequest { AndroidDeviceId = deviceID, CreateAccount = true,OS = _OS, AndroidDevice = info_model};
 			PlayFab.PlayFabClientAPI.LoginWithAndroidDeviceID(request, (result) => {
 				
 				Debug.Log("login ok");
@@ -314,16 +311,16 @@ public class RankingManager : MonoBehaviour
 					is_new_user = false ;
 				}
 				
-				// Ends the timeout loop so it does not post again to a slot that may already be
-				// reused.
-				is_keep_checking = false ;
-				postDeleteNotification(used_slot, msg);
+				// Posting frees the slot, which ends the timeout loop; an answer after the timeout
+				// finds this request's listeners gone and tells no one, even if the slot was reused.
+				if(listeners[used_slot] == pending)
+					postDeleteNotification(used_slot, msg);
 				
 			}, (error) => {
 				
 				//exception
-				is_keep_checking = false ;
-				postDeleteNotification(used_slot, "-1");
+				if(listeners[used_slot] == pending)
+					postDeleteNotification(used_slot, "-1");
 				
 			});
 		}else if (Application.platform == RuntimePlatform.WindowsPlayer)

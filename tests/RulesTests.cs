@@ -186,6 +186,15 @@ public class RankingTests : World
 		Engine.Run(1);
 		Assert.Equal("-1", reply);
 		Assert.False(PlayFabClientAPI.IsClientLoggedIn());
+
+		// a login that answers does not end the timeout of another one still waiting
+		string stalled = null;
+		RankingManager.Instance.OnUserLogin(n => stalled = (string)n.userInfo);
+		Engine.Frame();
+		Application.platform = RuntimePlatform.Android;
+		Assert.Equal("2", Reply(RankingManager.Instance.OnUserLogin));
+		Engine.Run(10);
+		Assert.Equal("-1", stalled);
 	}
 
 	[Fact]

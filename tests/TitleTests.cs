@@ -50,7 +50,7 @@ public class TitleTests : Play
 	[Fact]
 	public void AnExistingUserIsAskedToUpdateOnlyBelowTheMinimumVersion()
 	{
-		foreach (string min in new[] { "1.09", "1.08" })
+		foreach (string min in new[] { "1.09", "1.08", "0.09" })
 		{
 			File.WriteAllText("playfab.json", "{\"TitleData\":{\"min_version\":\"" + min + "\"},\"Players\":[{\"PlayFabId\":\"P\",\"DeviceId\":\"dev\"}]}");
 			Restart();
